@@ -1,0 +1,23 @@
+using Microsoft.SqlServer.Server;
+using System.Data.SqlTypes;
+
+public class UserDefinedFunctions
+
+{
+
+/// <summary>
+/// SQL declares the result as decimal(9,2).
+/// </summary>
+[Microsoft.SqlServer.Server.SqlFunction]
+[return:Microsoft.SqlServer.Server.SqlFacet(Precision=9,Scale=2)]
+
+public static decimal GetWS(System.Data.SqlTypes.SqlString s)
+{
+  decimal output;
+  Service s1 = new Service();
+  // A NULL argument makes s.Value throw SqlNullValueException.
+  output =  s1.GetStockPrice(s.Value);
+  return output;
+}
+
+}

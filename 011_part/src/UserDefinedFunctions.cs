@@ -1,0 +1,122 @@
+using System;
+using System.Data.SqlClient;
+using System.Data.SqlTypes;
+using Microsoft.SqlServer.Server;
+using System.Xml;
+using System.IO;
+using System.Text;
+using System.Collections;
+
+public class UserDefinedFunctions
+{	
+	private class schemaInfo
+	{
+		public XmlDocument xdoc;
+		public string Namespace;
+		public ArrayList needs;
+	}
+
+	class schemaCompare: IComparer
+	{
+		int IComparer.Compare( object x, object y )
+		{
+			schemaInfo sx = (schemaInfo)x;
+			schemaInfo sy = (schemaInfo)y;
+			if (sx.Namespace == sy.Namespace) return 0;
+			if (sx.needs.Count == 0 && sy.needs.Count == 0) return 0;
+			int ret = 1;
+			if (sy.needs.Contains(sx.Namespace))ret = -1;
+			return ret;
+		}
+
+	}
+	
+
+	private static void ReplaceLax(XmlDocument xdoc)
+	{
+		XmlNodeList nodes = xdoc.SelectNodes("//*[@processContents='lax']");
+		for( int i=0 ; i<nodes.Count ; i++ )
+		{
+			XmlAttribute protoList = (XmlAttribute)(((XmlElement)nodes[i]).Attributes["processContents"]);
+			protoList.Value = "skip";
+		}
+	}
+	
+	[Microsoft.SqlServer.Server.SqlFunction]
+	public static SqlString LoadSchema(SqlString path)
+	{
+		if (!path.IsNull)
+		{
+			// open the file
+			using (XmlTextReader reader = new XmlTextReader(path.Value))
+			{
+				reader.XmlResolver = null;
+				XmlDocument xdoc = new XmlDocument();
+				xdoc.Load(reader);
+				XmlNodeList nodes = xdoc.SelectNodes("//*[@processContents='lax']");
+				ReplaceLax(xdoc);
+				return xdoc.DocumentElement.OuterXml;	
+			}
+		}
+		else return null;		
+	}
+	[Microsoft.SqlServer.Server.SqlFunction]
+	public static SqlString LoadSchemas(SqlString path)
+	{
+		if (!path.IsNull)
+		{	
+			string[] files = path.Value.Split(';');
+			ArrayList schemas = new ArrayList();
+			foreach (string afile in files)
+			{
+				string thisOne = afile;
+				schemaInfo info = new schemaInfo();
+				
+				info.needs = new ArrayList();
+				info.xdoc = new XmlDocument();
+				info.xdoc.XmlResolver = null;
+				
+				info.xdoc.Load(thisOne);
+						
+				XmlNamespaceManager nsmgr = new XmlNamespaceManager(info.xdoc.NameTable);
+				nsmgr.AddNamespace("xs","http://www.w3.org/2001/XMLSchema");
+				XmlNodeList imports  = info.xdoc.SelectNodes("//xs:import/@namespace",nsmgr);
+				for (int i=0;i<imports.Count;i++)
+				{
+					info.needs.Add(imports[i].Value);
+				}
+				info.Namespace = ((XmlAttribute)(info.xdoc.SelectSingleNode("/*/@targetNamespace"))).Value;
+				ReplaceLax(info.xdoc);
+				schemas.Add(info);
+			}
+			schemaCompare comp = new schemaCompare();
+			schemas.Sort(comp);
+			string Namespace = "";
+			foreach (schemaInfo info in schemas)
+			{
+				Namespace = info.Namespace;
+			}
+			StringBuilder sb = new StringBuilder();
+			foreach (schemaInfo info in schemas)
+			{
+				sb.Append(info.xdoc.DocumentElement.OuterXml);
+			}
+			return sb.ToString();
+		}
+		else return null;		
+	}
+	[Microsoft.SqlServer.Server.SqlFunction]
+	public static SqlString LoadDoc(SqlString path)
+	{
+		if (path.IsNull) return SqlString.Null;
+		// open the file
+		using (FileStream fs = new FileStream(path.Value, FileMode.Open, FileAccess.Read))
+		{
+			using (StreamReader objReader = new StreamReader(fs))
+			{
+				// return its contents
+				return objReader.ReadToEnd();
+			}
+		}	
+	}
+}
