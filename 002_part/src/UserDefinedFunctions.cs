@@ -5,7 +5,7 @@ using Microsoft.SqlServer.Server;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 
-public class UserDefinedFunctions
+public partial class UserDefinedFunctions
 {
     /// <summary>
     /// Binds the Unicode MoveFileW export; SetLastError keeps the Win32 error code readable after a

@@ -1,7 +1,7 @@
 using Microsoft.SqlServer.Server;
 using System.Data.SqlTypes;
 
-public class UserDefinedFunctions
+public partial class UserDefinedFunctions
 
 {
 

@@ -1,4 +1,4 @@
-public class StoredProcedures
+public partial class StoredProcedures
 {
  [Microsoft.SqlServer.Server.SqlProcedureAttribute]
  public static void DoDataAccess()

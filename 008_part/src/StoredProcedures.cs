@@ -4,7 +4,7 @@ using System.Data.SqlTypes;
 using Microsoft.SqlServer.Server;
 using System.Transactions;
 
-public class StoredProcedures {
+public partial class StoredProcedures {
     [SqlProcedure]
     public static void GetAuthors2() {
         // Rows are only committed if Complete runs before the scope is disposed.

@@ -7,7 +7,7 @@ using System.IO;
 using System.Text;
 using System.Collections;
 
-public class UserDefinedFunctions
+public partial class UserDefinedFunctions
 {	
 	private class schemaInfo
 	{
