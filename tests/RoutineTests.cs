@@ -1,9 +1,21 @@
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using Xunit;
 
 public class RoutineTests
 {
+    [Fact]
+    public void MoveFileExample2MovesTheFile()
+    {
+        Directory.CreateDirectory("/temp");
+        File.WriteAllText("/temp/test.txt", "moved");
+        File.Delete("/temp/new.txt");
+        Assert.Equal("Hello", UserDefinedFunctions.MoveFileExample2().Value);
+        Assert.Equal("moved", File.ReadAllText("/temp/new.txt"));
+        Assert.False(File.Exists("/temp/test.txt"));
+    }
+
     [Fact]
     public void ForeverIsStillRunningAfterAWait()
     {
