@@ -1,3 +1,4 @@
+using System.Data.SqlTypes;
 using System.Globalization;
 using System.IO;
 using System.Threading;
@@ -5,6 +6,18 @@ using Xunit;
 
 public class RoutineTests
 {
+    [Fact]
+    public void GetWSReturnsAListedPrice()
+    {
+        Assert.Equal(27.35m, UserDefinedFunctions.GetWS("MSFT"));
+    }
+
+    [Fact]
+    public void GetWSOfNullThrows()
+    {
+        Assert.Throws<SqlNullValueException>(() => UserDefinedFunctions.GetWS(SqlString.Null));
+    }
+
     [Fact]
     public void MoveFileExample2MovesTheFile()
     {
