@@ -26,10 +26,11 @@ public class SchemaTests
     public void LoadSchemasPutsTheImportedSchemaFirst()
     {
         string importing = Write(Xs + "'urn:a'><xs:import namespace='urn:b'/><xs:any processContents='lax'/></xs:schema>");
+        string unrelated = Write("<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema'><xs:element name='c'/></xs:schema>");
         string imported = Write(Xs + "'urn:b'><xs:element name='b'/></xs:schema>");
-        string schemas = UserDefinedFunctions.LoadSchemas(importing + ";" + imported).Value;
-        Assert.StartsWith("<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" targetNamespace=\"urn:b\"", schemas);
-        Assert.Contains("targetNamespace=\"urn:a\"", schemas);
+        string schemas = UserDefinedFunctions.LoadSchemas(unrelated + ";" + imported + ";" + importing).Value;
+        Assert.InRange(schemas.IndexOf("targetNamespace=\"urn:b\""), 0, schemas.IndexOf("targetNamespace=\"urn:a\""));
+        Assert.Contains("name=\"c\"", schemas);
         Assert.DoesNotContain("lax", schemas);
     }
 

@@ -18,15 +18,28 @@ public partial class UserDefinedFunctions
 
 	class schemaCompare: IComparer
 	{
+		public ArrayList schemas;
+		Hashtable depths = new Hashtable();
+
+		// the longest chain of imports below a schema among the schemas; an import that comes round again counts 0
+		int Depth(schemaInfo s)
+		{
+			if (depths.Contains(s)) return (int)depths[s];
+			depths[s] = 0;
+			int depth = 0;
+			foreach (schemaInfo other in schemas)
+			{
+				if (s.needs.Contains(other.Namespace)) depth = Math.Max(depth, Depth(other) + 1);
+			}
+			depths[s] = depth;
+			return depth;
+		}
+
 		int IComparer.Compare( object x, object y )
 		{
 			schemaInfo sx = (schemaInfo)x;
 			schemaInfo sy = (schemaInfo)y;
-			if (sx.Namespace == sy.Namespace) return 0;
-			if (sx.needs.Count == 0 && sy.needs.Count == 0) return 0;
-			int ret = 1;
-			if (sy.needs.Contains(sx.Namespace))ret = -1;
-			return ret;
+			return Depth(sx).CompareTo(Depth(sy));
 		}
 
 	}
@@ -85,11 +98,11 @@ public partial class UserDefinedFunctions
 				{
 					info.needs.Add(imports[i].Value);
 				}
-				info.Namespace = ((XmlAttribute)(info.xdoc.SelectSingleNode("/*/@targetNamespace"))).Value;
+				info.Namespace = ((XmlAttribute)(info.xdoc.SelectSingleNode("/*/@targetNamespace")))?.Value;
 				ReplaceLax(info.xdoc);
 				schemas.Add(info);
 			}
-			schemaCompare comp = new schemaCompare();
+			schemaCompare comp = new schemaCompare { schemas = schemas };
 			schemas.Sort(comp);
 			string Namespace = "";
 			foreach (schemaInfo info in schemas)
