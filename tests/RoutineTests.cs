@@ -27,6 +27,10 @@ public class RoutineTests
         Assert.Equal("Hello", UserDefinedFunctions.MoveFileExample2().Value);
         Assert.Equal("moved", File.ReadAllText("/temp/new.txt"));
         Assert.False(File.Exists("/temp/test.txt"));
+        File.Move("/temp/new.txt", "/temp/test.txt");
+        // No caller has a Windows identity here, as with a SQL Server login.
+        Assert.Equal("Hello", UserDefinedFunctions.MoveFileExample().Value);
+        Assert.True(File.Exists("/temp/new.txt"));
     }
 
     [Fact]

@@ -24,10 +24,10 @@ public partial class UserDefinedFunctions
     {
         WindowsIdentity wi = SqlContext.WindowsIdentity;
         // The rename runs under the calling user's Windows identity, so access checks use that
-        // user's rights until Undo.
-        WindowsImpersonationContext wic = wi.Impersonate();
+        // user's rights until Undo; a SQL Server login has none, and the server's own account renames.
+        WindowsImpersonationContext wic = wi?.Impersonate();
         MoveFile(@"c:\temp\test.txt", @"c:\temp\new.txt");
-        wic.Undo();
+        wic?.Undo();
         // Returns the same text whether or not the rename succeeded.
         return new SqlString("Hello");
     }
