@@ -14,10 +14,6 @@ public partial class StoredProcedures {
 
                     int sum = 0;
                     int result = 9;
-                    // Integer division by zero throws DivideByZeroException here, before the try,
-                    // so the catch never sees it and Complete is never called; disposing the scope
-                    // then rolls the transaction back.
-                    result = result / sum;
 
                     try {
                         conn.Open();
