@@ -5,7 +5,7 @@ using Microsoft.SqlServer.Server;
 using System.Collections;
 using System.Diagnostics;
 
-public class TVLog : IEnumerator
+public class TVLog : IEnumerator, IDisposable
 {
     EventLog m_ev;
     EventLogEntryCollection m_evc;
@@ -47,6 +47,11 @@ public class TVLog : IEnumerator
     public void Reset()
     {
         m_iRow = -1;
+    }
+
+    public void Dispose()
+    {
+        m_ev.Dispose();
     }
 
     /// <summary>

@@ -2,7 +2,8 @@
 // CREATE FUNCTION/PROCEDURE ... EXTERNAL NAME and no more: usage is SqlHost <class> <method> [argument ...];
 // it binds that static method of the back end assembly, converts each argument to its parameter's type
 // (the word NULL gives SQL NULL), calls it, and prints a scalar's value or, for a table-valued function,
-// one line per row through its FillRow method. What a routine throws ends the run with its error.
+// one line per row through its FillRow method, then disposes the rows. What a routine throws ends the run
+// with its error.
 using System;
 using System.Collections;
 using System.Data.SqlTypes;
@@ -31,6 +32,7 @@ static class SqlHost
                 Call(fillRow, columns);
                 Console.WriteLine(string.Join("\t", columns.Skip(1)));
             }
+            (rows as IDisposable)?.Dispose();
         }
         else if (method.ReturnType != typeof(void))
             Console.WriteLine(result);
