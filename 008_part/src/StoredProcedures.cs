@@ -12,9 +12,6 @@ public partial class StoredProcedures {
             using (SqlConnection conn = new SqlConnection("context connection=true")) {
                 using (SqlCommand cmd = new SqlCommand("select * from authors;select * from jobs", conn)) {
 
-                    int sum = 0;
-                    int result = 9;
-
                     try {
                         conn.Open();
                         SqlDataReader reader = cmd.ExecuteReader();
