@@ -11,13 +11,11 @@ public partial class UserDefinedFunctions
 [Microsoft.SqlServer.Server.SqlFunction]
 [return:Microsoft.SqlServer.Server.SqlFacet(Precision=9,Scale=2)]
 
-public static decimal GetWS(System.Data.SqlTypes.SqlString s)
+public static decimal GetWS(System.Data.SqlTypes.SqlString symbol)
 {
-  decimal output;
-  Service s1 = new Service();
-  // A NULL argument makes s.Value throw SqlNullValueException.
-  output =  s1.GetStockPrice(s.Value);
-  return output;
+  Service service = new Service();
+  // A NULL argument makes symbol.Value throw SqlNullValueException.
+  return service.GetStockPrice(symbol.Value);
 }
 
 }
