@@ -26,8 +26,7 @@ namespace SoapHeaderLibrary.Properties {
                 if (object.ReferenceEquals(_resMgr, null)) {
                     // Resources are looked up under the base name "Resources" in the assembly that
                     // holds this class, and the manager is kept for later reads.
-                    ResourceManager temp = new ResourceManager("Resources", typeof(Resources).Assembly);
-                    _resMgr = temp;
+                    _resMgr = new ResourceManager("Resources", typeof(Resources).Assembly);
                 }
                 return _resMgr;
             }
