@@ -68,18 +68,18 @@ public class TVLog : IEnumerator, IDisposable
                                    out SqlString Category, out SqlInt32 InstanceID)
     {
         EventLogEntry el = (EventLogEntry)obj;
-        Time = (SqlDateTime)el.TimeGenerated;
+        Time = el.TimeGenerated;
 
         //Message will be truncated to 1000 characters
         if (el.Message.Length > 1000)
         {
-            Message = (SqlString)el.Message.Substring(0, 1000);
+            Message = el.Message.Substring(0, 1000);
         }
         else
         {
-            Message = (SqlString)el.Message;
+            Message = el.Message;
         }
-        Category = (SqlString)el.Category;
+        Category = el.Category;
         InstanceID = (SqlInt32)el.InstanceId;
         return;
     }
