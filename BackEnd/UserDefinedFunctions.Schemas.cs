@@ -50,8 +50,8 @@ public partial class UserDefinedFunctions
 		XmlNodeList nodes = xdoc.SelectNodes("//*[@processContents='lax']");
 		for( int i=0 ; i<nodes.Count ; i++ )
 		{
-			XmlAttribute protoList = (XmlAttribute)(((XmlElement)nodes[i]).Attributes["processContents"]);
-			protoList.Value = "skip";
+			XmlAttribute processContents = nodes[i].Attributes["processContents"];
+			processContents.Value = "skip";
 		}
 	}
 	
@@ -66,7 +66,6 @@ public partial class UserDefinedFunctions
 				reader.XmlResolver = null;
 				XmlDocument xdoc = new XmlDocument();
 				xdoc.Load(reader);
-				XmlNodeList nodes = xdoc.SelectNodes("//*[@processContents='lax']");
 				ReplaceLax(xdoc);
 				return xdoc.DocumentElement.OuterXml;	
 			}
@@ -82,14 +81,13 @@ public partial class UserDefinedFunctions
 			ArrayList schemas = new ArrayList();
 			foreach (string afile in files)
 			{
-				string thisOne = afile;
 				schemaInfo info = new schemaInfo();
 				
 				info.needs = new ArrayList();
 				info.xdoc = new XmlDocument();
 				info.xdoc.XmlResolver = null;
 				
-				info.xdoc.Load(thisOne);
+				info.xdoc.Load(afile);
 						
 				XmlNamespaceManager nsmgr = new XmlNamespaceManager(info.xdoc.NameTable);
 				nsmgr.AddNamespace("xs","http://www.w3.org/2001/XMLSchema");
@@ -98,17 +96,12 @@ public partial class UserDefinedFunctions
 				{
 					info.needs.Add(imports[i].Value);
 				}
-				info.Namespace = ((XmlAttribute)(info.xdoc.SelectSingleNode("/*/@targetNamespace")))?.Value;
+				info.Namespace = info.xdoc.SelectSingleNode("/*/@targetNamespace")?.Value;
 				ReplaceLax(info.xdoc);
 				schemas.Add(info);
 			}
 			schemaCompare comp = new schemaCompare { schemas = schemas };
 			schemas.Sort(comp);
-			string Namespace = "";
-			foreach (schemaInfo info in schemas)
-			{
-				Namespace = info.Namespace;
-			}
 			StringBuilder sb = new StringBuilder();
 			foreach (schemaInfo info in schemas)
 			{
