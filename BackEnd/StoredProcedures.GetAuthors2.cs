@@ -22,8 +22,6 @@ public partial class StoredProcedures {
                     } catch (Exception) {
                         
                         
-                    } finally {
-
                     }
 
                 }
